@@ -5,6 +5,8 @@ using BranoRia.pdv.caixa;
 
 namespace BranoRia {
     internal class BranoRiaDbContext : DbContext {
+        public DbSet<Venda> Vendas { get; set; }
+        public DbSet<Produto> Produtos { get; set; }
 
         protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder) {
             optionsBuilder.UseSqlite("Data Source=" + BranoRia.Properties.Settings.Default.db_dir_path + @"\BranoRia.db");

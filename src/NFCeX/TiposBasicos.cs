@@ -14,4 +14,9 @@ namespace NFCeX
         ctActiveDIrectory = 3,
         ctSmartCard = 4
     }
+
+    public enum VersaoManualNFCe
+    {
+        vm50b
+    }
 }

@@ -153,7 +153,7 @@ namespace BranoRia.branoria.config
             this.Name = "ConfigForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "ConfigForm";
-            this.Activated += new System.EventHandler(this.ConfigForm_Activated);
+            this.Load += new System.EventHandler(this.ConfigForm_Load);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ConfigForm_FormClosing);
             ((System.ComponentModel.ISupportInitialize)(this.edtNFCeUltimoNumero)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.edtNFCeSerie)).EndInit();

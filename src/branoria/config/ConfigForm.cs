@@ -42,11 +42,10 @@ namespace BranoRia.branoria.config
         }
 
         /// <summary>
-        /// Runs every time the window regains focus, including after the printer and certificate
-        /// dialogs close, so unsaved series, number and checkbox edits are replaced by the stored
-        /// values.
+        /// Runs once, when the window opens, so series, number and checkbox edits survive a visit
+        /// to the printer and certificate dialogs.
         /// </summary>
-        private void ConfigForm_Activated(object sender, EventArgs e)
+        private void ConfigForm_Load(object sender, EventArgs e)
         {
             chkNFCeHomlogacao.Checked = Properties.Settings.Default.nfce_homolog;
             // Parse throws on empty or non-numeric stored text, and a value outside 0 to 100000000
@@ -78,7 +77,7 @@ namespace BranoRia.branoria.config
         private void ConfigForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             Properties.Settings.Default.nfce_homolog = chkNFCeHomlogacao.Checked; 
-            // Written with the current culture, matching the decimal.Parse read on activation.
+            // Written with the current culture, matching the decimal.Parse read on load.
             Properties.Settings.Default.nfce_serie = edtNFCeSerie.Value.ToString();
             Properties.Settings.Default.nfce_ultimo_numero = edtNFCeUltimoNumero.Value.ToString();
 

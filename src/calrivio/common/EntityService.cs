@@ -9,7 +9,6 @@ namespace BranoRia.calrivio.common
 {
     internal class EntityService
     {
-        protected const string _BACKEND_URL = "http://203.0.113.10/";
         protected string entityName;
         protected string entitiesName;
         protected HttpResponseMessage response;
@@ -33,7 +32,7 @@ namespace BranoRia.calrivio.common
         }
 
         public string GetURL(){
-            return _BACKEND_URL + entitiesName;
+            return Properties.Settings.Default.backend_url + entitiesName;
         }
 
          public async Task<Entity> getEntity(string id){

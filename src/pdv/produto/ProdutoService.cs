@@ -27,7 +27,7 @@ namespace BranoRia.pdv.produto
                     // The full catalogue download can be slow; when this expires a
                     // TaskCanceledException is caught below.
                     httpClient.Timeout = TimeSpan.FromMinutes(10);
-                    response = await httpClient.GetAsync(GetURL());
+                    response = await httpClient.GetAsync(GetURL() + filters);
                     if (response.IsSuccessStatusCode)
                     {
                         string resTxt = await response.Content.ReadAsStringAsync();

@@ -59,7 +59,7 @@ namespace BranoRia.pdv.venda
 
         /// <summary>
         /// posItem is an index into the newest-first list. An index at or past the count removes
-        /// nothing.
+        /// nothing. Returns the removed item, or null.
         /// </summary>
         internal Item RemItem(Int32 posItem)
         {
@@ -69,12 +69,11 @@ namespace BranoRia.pdv.venda
                 item = this.itens.ElementAt(posItem);
                 this.itens.Remove(item);
 
-                // Renumbers the remaining items 1..n in their current list order, so the numbers
-                // stay without gaps.
+                // Renumbers the remaining items 1..n without gaps, the oldest (last in the list)
+                // staying 1.
                 for (int i = 0; i < this.itens.Count; i++)
                 {
-                    item = this.itens.ElementAt(i);
-                    item.numero = i + 1;
+                    this.itens.ElementAt(i).numero = this.itens.Count - i;
                 }
             }
             this.itens = this.itens.OrderByDescending(i => i.numero).ToList();

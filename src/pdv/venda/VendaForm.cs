@@ -205,6 +205,7 @@ namespace BranoRia.pdv.venda
                 using (var db = new BranoRiaDbContext())
                 {
                     db.Vendas.Update(venda);
+                    db.Remove(itemRemovido);
                     db.SaveChanges();
                 }
 
@@ -230,6 +231,10 @@ namespace BranoRia.pdv.venda
             // Convert.ToDecimal throws if the quantity text is not a number. For example, a
             // quantity of 3 at 2.50 shows 7.50.
             edtValorTotal.Text    = String.Format("{0:C}", Convert.ToDecimal(edtQtd.Text) * produtoNovo.valor_unitario);
+
+            // A product already in the sale is referenced through the same instance, so the
+            // Update below tracks it once.
+            produtoNovo = venda.itens.Select(i => i.produto).FirstOrDefault(p => p.id == produtoNovo.id) ?? produtoNovo;
 
             using (var db = new BranoRiaDbContext())
             {
@@ -440,9 +445,10 @@ namespace BranoRia.pdv.venda
 
                 if (cancelarItemResult == DialogResult.OK)
                 {
-                    // The dialog receives the item count and returns a 1-based number. Subtracting
-                    // one gives the list index, so item 3 is at index 2.
-                    var item = venda.itens.ElementAt(cancelarItemForm.numero - 1);
+                    // The dialog receives the item count and returns a 1-based number. The list is
+                    // kept newest first, so item n of a sale of c items is at index c - n.
+                    int posItem = venda.itens.Count - cancelarItemForm.numero;
+                    var item = venda.itens.ElementAt(posItem);
 
                     string mensagem = $"Tem certeza que deseja remover o item da venda?\r{item.produto.descricao}";
 
@@ -450,7 +456,7 @@ namespace BranoRia.pdv.venda
                                         MessageBoxIcon.Question) == DialogResult.Yes)
                     {
                         // cancelarItem takes the same 0-based index.
-                        cancelarItem(cancelarItemForm.numero - 1);
+                        cancelarItem(posItem);
                     }
                 }
             }

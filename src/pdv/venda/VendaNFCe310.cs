@@ -188,7 +188,7 @@ namespace BranoRia.pdv.venda
             // mod
             string mod = cMOD_NFCE;
             // serie
-            string serie = cSERIE.PadLeft(3, '0');
+            string serie = Settings.Default.nfce_serie.PadLeft(3, '0');
             // numero
             string numeroCTe = this.numeroDocFiscal().PadLeft(9, '0');
             // forma_emissao
@@ -284,7 +284,7 @@ namespace BranoRia.pdv.venda
         private string tagDet(Item item)
         {
             // Se for homologação e o numero do item for 1, somente a descrição do primeiro item recebe o texto "NOTA FISCAL EMITIDA EM AMBIENTE DE HOMOLOGACAO - SEM VALOR FISCAL"
-            string ambiente = "homolog";
+            string ambiente = Settings.Default.nfce_homolog ? "homolog" : "producao";
 
             string quantidade = String.Format("{0:F4}", item.quantidade).Replace(',', '.');
             string valorUnitario = String.Format("{0:F10}", item.valor_unitario).Replace(',', '.');
@@ -390,7 +390,7 @@ namespace BranoRia.pdv.venda
             ide = ide + "<natOp>VENDA AO CONSUMIDOR</natOp>";
             ide = ide + "<indPag>0</indPag>";
             ide = ide + "<mod>65</mod>";
-            ide = ide + "<serie>1</serie>";
+            ide = ide + "<serie>" + Settings.Default.nfce_serie + "</serie>";
             ide = ide + "<nNF>" + this.numeroDocFiscal() + "</nNF>";
             ide = ide + "<dhEmi>" + this.dataHoraEmissaoFormatada() + "</dhEmi>";
             ide = ide + "<tpNF>1</tpNF>";

@@ -1,0 +1,4 @@
+namespace BranoRia.branoria.domain_empresa
+{
+    internal class DomainEmpresa{}
+}
