@@ -26,7 +26,6 @@ namespace BranoRia.pdv.produto
             {
                 produtos = db.Produtos.OrderBy(p => p.descricao).ToList();
             }
-            filtrar();
         }
 
         private void filtrar()
@@ -54,10 +53,10 @@ namespace BranoRia.pdv.produto
 
         private void InitializeComponent()
         {
-            this.edtFiltro   = new TextBox { Name = "edtFiltro", Dock = DockStyle.Top };
+            this.edtFiltro   = new TextBox { Name = "edtFiltro", Dock = DockStyle.Top, TabIndex = 0 };
             this.dtgProdutos = new DataGridView
             {
-                Name = "dtgProdutos", Dock = DockStyle.Fill, ReadOnly = true, MultiSelect = false,
+                Name = "dtgProdutos", Dock = DockStyle.Fill, TabIndex = 1, ReadOnly = true, MultiSelect = false,
                 AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false,
                 SelectionMode = DataGridViewSelectionMode.FullRowSelect,
                 AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill
@@ -67,6 +66,7 @@ namespace BranoRia.pdv.produto
             var panelBotoes = new Panel { Dock = DockStyle.Bottom, Height = 30 };
             panelBotoes.Controls.AddRange(new Control[] { btnOk, btnCancel });
 
+            this.Load                       += (sender, e) => filtrar();
             this.edtFiltro.TextChanged      += (sender, e) => filtrar();
             this.dtgProdutos.CellDoubleClick += new DataGridViewCellEventHandler(this.escolher);
             this.btnOk.Click                += new EventHandler(this.escolher);
