@@ -21,7 +21,8 @@ gcc -shared -fPIC -O2 -o "$BIN/libwinspool.Drv.so" stubs/winspool/winspool.c
 # A virtual display where none is set.
 if [ -z "${DISPLAY:-}" ]; then
     export DISPLAY=:99
-    if [ ! -e /tmp/.X11-unix/X99 ]; then
+    if ! { [ -e /tmp/.X99-lock ] && kill -0 "$(tr -d ' ' < /tmp/.X99-lock)" 2>/dev/null; }; then
+        rm -f /tmp/.X99-lock /tmp/.X11-unix/X99
         Xvfb :99 -screen 0 1280x800x24 >/dev/null 2>&1 &
         sleep 2
     fi
