@@ -18,9 +18,10 @@ if ! certmgr -list -c My 2>/dev/null | grep -q "BRANORIA TESTE"; then
 fi
 
 cd "$TBIN"
+# In the runner's own AppDomain: Mono can hang unloading a test AppDomain.
 status=0
-LANG=pt_BR.UTF-8 mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe BranoRia.Tests.dll \
-    -parallel none -noshadow | tee xunit.log || status=$?
+LANG=pt_BR.UTF-8 timeout 900 mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe BranoRia.Tests.dll \
+    -parallel none -noshadow -noappdomain | tee xunit.log || status=$?
 # The plain closing line: N passed, N failed.
 sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' xunit.log |
     while read -r total errors failed skipped; do

@@ -27,15 +27,19 @@ namespace BranoRia.Tests
                     WhenShown<LoginForm>(f =>
                     {
                         Get<TextBox>(f, "edtPassword").Text = "errada";
-                        Get<Button>(f, "btnOk").PerformClick();
                         WhenShown(m => !(m is LoginForm), m =>
                         {
                             mensagem = true;
                             m.Close();
-                            aindaAberta = f.Visible;
-                            Get<TextBox>(f, "edtPassword").Text = "senha-a";
-                            Get<Button>(f, "btnOk").PerformClick();
+                            // Once the message is gone, the right password.
+                            WhenShown(l => l == f && Application.OpenForms.Count == 1, l =>
+                            {
+                                aindaAberta = f.Visible;
+                                Get<TextBox>(f, "edtPassword").Text = "senha-a";
+                                Get<Button>(f, "btnOk").PerformClick();
+                            });
                         });
+                        Get<Button>(f, "btnOk").PerformClick();
                     });
                     resultado = login.ShowDialog();
                 }

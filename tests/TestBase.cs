@@ -141,10 +141,10 @@ namespace BranoRia.Tests
             int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
 
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            string dir = Path.GetDirectoryName(typeof(Backend).Assembly.Location);
             while (!Directory.Exists(Path.Combine(dir, "stubs")))
             {
-                dir = Path.GetDirectoryName(dir.TrimEnd('/'));
+                dir = Path.GetDirectoryName(dir);
             }
             server = Process.Start(new ProcessStartInfo("python3", Path.Combine(dir, "stubs", "backend", "server.py") + " " + port)
             {
