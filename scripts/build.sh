@@ -7,7 +7,7 @@ command -v mono >/dev/null || missing+=(mono-complete)
 command -v Xvfb >/dev/null || missing+=(xvfb)
 command -v gcc >/dev/null || missing+=(gcc)
 command -v openssl >/dev/null || missing+=(openssl)
-ldconfig -p | grep -q libsqlite3.so.0 || missing+=(libsqlite3-0)
+ldconfig -p | grep libsqlite3.so.0 >/dev/null || missing+=(libsqlite3-0)
 if [ ${#missing[@]} -gt 0 ]; then
     apt-get update
     DEBIAN_FRONTEND=noninteractive apt-get install -y "${missing[@]}"
