@@ -36,14 +36,13 @@ namespace BranoRia.Tests
             }
         }
 
-        internal static Produto[] Catalogo(params Produto[] produtos)
+        internal static void Catalogo(params Produto[] produtos)
         {
             using (var db = new BranoRiaDbContext())
             {
                 db.Produtos.AddRange(produtos);
                 db.SaveChanges();
             }
-            return produtos;
         }
 
         internal static Produto NovoProduto(string id, string codigo, string ean, string descricao, decimal valor)
