@@ -8,14 +8,6 @@ trap 'kill $BACKEND' EXIT
 
 # backend_url and db_dir_path are application-scoped: the deployment sets them in BranoRia.exe.config.
 sed -i "s|<value>http://[^<]*</value>|<value>http://127.0.0.1:$PORT/</value>|" "$BIN/BranoRia.exe.config"
-# Mono's Save() stores "" for every user setting left at its default (shared/platform.md); drop
-# those entries so that the defaults apply again.
-python3 - <<'PY'
-import glob, os, re
-for f in glob.glob(os.path.expanduser('~/.local/share/BranoRia/*/user.config')):
-    s = open(f).read()
-    open(f, 'w').write(re.sub(r'\s*<setting name="\w+" serializeAs="String">\s*<value>\s*</value>\s*</setting>', '', s))
-PY
 mkdir -p run
 cd run
 LANG=pt_BR.UTF-8 mono ../"$BIN"/BranoRia.exe
