@@ -7,7 +7,7 @@ BACKEND=$!
 trap 'kill $BACKEND' EXIT
 
 # backend_url and db_dir_path are application-scoped: the deployment sets them in BranoRia.exe.config.
-sed -i "s|<value>http://[^<]*</value>|<value>http://127.0.0.1:$PORT/</value>|" "$BIN/BranoRia.exe.config"
+sed -i "s|<value>https\?://[^<]*</value>|<value>http://127.0.0.1:$PORT/</value>|" "$BIN/BranoRia.exe.config"
 mkdir -p run
 cd run
 LANG=pt_BR.UTF-8 mono ../"$BIN"/BranoRia.exe

@@ -80,6 +80,8 @@ namespace BranoRia.Tests
 
             Assert.NotNull(servico.getDomainEmpresa("1").Result);
             Assert.Null(servico.getDomainEmpresa("404").Result);
+            // The generic lookup asks for the record of that id, with the token.
+            Assert.NotNull(servico.getEntity("1").Result);
         }
 
         [Fact]

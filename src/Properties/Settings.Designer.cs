@@ -141,7 +141,7 @@ namespace BranoRia.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://203.0.113.10/")]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://203.0.113.10/")]
         public string backend_url {
             get {
                 return ((string)(this["backend_url"]));

@@ -39,7 +39,8 @@ namespace BranoRia.calrivio.common
             Entity entity = null;
             try{
                 using(HttpClient httpClient = new HttpClient()){
-                    this.response = await httpClient.GetAsync(GetURL());
+                    this.AddHeaders(httpClient);
+                    this.response = await httpClient.GetAsync(GetURL() + "/" + id);
                 }
 
                 if(response.IsSuccessStatusCode){
