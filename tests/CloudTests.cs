@@ -64,7 +64,11 @@ namespace BranoRia.Tests
             var token = new LoginService().loginAsync(new Login { username = "bruno", password = "senha-b", domain_name = "lojab" }).Result;
             var user = new UserService().getUser(token.user_id).Result;
 
-            new ProdutoService().getEntities(user.domain_id).Wait();
+            var produtos = new ProdutoService().getEntities(user.domain_id).Result;
+            Assert.Equal(new[] { "b1", "b2" }, produtos.Select(p => p.id).OrderBy(id => id).ToArray());
+
+            // Domain 3's catalogue has a product without a price: it can't be read whole.
+            Assert.Empty(new ProdutoService().getEntities("3").Result);
 
             using (var db = new BranoRiaDbContext())
             {

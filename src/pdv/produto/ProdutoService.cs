@@ -40,6 +40,7 @@ namespace BranoRia.pdv.produto
 
                         // Atualizando banco do PDV
                         using (var db = new BranoRiaDbContext())
+                        using (var transacao = db.Database.BeginTransaction())
                         {
                             // Remover todos os registros da tabela local
                             db.Produtos.RemoveRange(db.Produtos.ToList());
@@ -53,6 +54,10 @@ namespace BranoRia.pdv.produto
                             // parses as 12.50 whatever culture the machine runs under.
                             provider.NumberDecimalSeparator = ".";
                             UpdateDbProdutos(objResult, db, provider);
+                            // Only a catalogue read whole replaces the local one: an error before
+                            // this commit undoes the deletion.
+                            transacao.Commit();
+                            lstEntities = db.Produtos.ToList();
                         }
                     }
                 }
@@ -69,7 +74,8 @@ namespace BranoRia.pdv.produto
             {
                 Console.WriteLine(e.Message);
             }
-            // Errors are only written to the console, so the caller receives a list in every case.
+            // Errors are only written to the console, so the caller receives a list in every case,
+            // empty after an error.
             return lstEntities;
         }
 
