@@ -13,7 +13,7 @@ namespace BranoRia.Tests
             Settings.Default.nfce_homolog = homologacao;
             var venda = new Venda { numero = 5, data = new DateTime(2026, 3, 4, 10, 20, 30) };
             venda.AddItem(NovoProduto("a1", "101", "", "PAO FRANCES", 2m), "1", 2m);
-            venda.AddItem(NovoProduto("a2", "102", "", "LEITE INTEGRAL", 3m), "1", 3m);
+            venda.AddItem(NovoProduto("a2", "102", "", "LEITE & CAFE <1L>", 3m), "1", 3m);
             var xml = new XmlDocument();
             xml.LoadXml((string)Call(new VendaNFCe310(venda), "gerarTagNFe"));
             return xml;
@@ -24,12 +24,12 @@ namespace BranoRia.Tests
         {
             var producao = Nota(false);
             Assert.Equal("1", producao.GetElementsByTagName("tpAmb")[0].InnerText);
-            Assert.Equal("LEITE INTEGRAL", producao.GetElementsByTagName("xProd")[0].InnerText);
+            Assert.Equal("LEITE & CAFE <1L>", producao.GetElementsByTagName("xProd")[0].InnerText);
             Assert.Equal("PAO FRANCES", producao.GetElementsByTagName("xProd")[1].InnerText);
 
             var homologacao = Nota(true);
             Assert.Equal("2", homologacao.GetElementsByTagName("tpAmb")[0].InnerText);
-            Assert.Equal("LEITE INTEGRAL", homologacao.GetElementsByTagName("xProd")[0].InnerText);
+            Assert.Equal("LEITE & CAFE <1L>", homologacao.GetElementsByTagName("xProd")[0].InnerText);
             Assert.StartsWith("NOTA FISCAL EMITIDA EM AMBIENTE DE HOMOLOGACAO", homologacao.GetElementsByTagName("xProd")[1].InnerText);
         }
     }

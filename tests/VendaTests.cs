@@ -75,6 +75,7 @@ namespace BranoRia.Tests
                 Codigo(form, "101", "2");
                 Codigo(form, "7891000053508");
                 Codigo(form, "101");
+                Codigo(form, "102", "x");
                 Codigo(form, "");
                 Codigo(form, "999");
                 produtoDepoisDoDesconhecido = Get<TextBox>(form, "edtProduto").Text;
@@ -225,11 +226,18 @@ namespace BranoRia.Tests
             Assert.False(File.Exists(Saida + "nfce.xml"));
 
             Settings.Default.certificate_subject = "CN=NINGUEM";
+            string mensagem = null;
             NaVenda(form =>
             {
                 Codigo(form, "101");
+                WhenShown(m => m.GetType().Name == "MessageBoxForm", m =>
+                {
+                    mensagem = Get<string>(m, "msgbox_text");
+                    m.DialogResult = DialogResult.OK;
+                });
                 Tecla(form, Keys.F7);
             });
+            Assert.Contains("CN=NINGUEM", mensagem);
             Assert.Equal("0", Settings.Default.nfce_ultimo_numero);
             Assert.False(File.Exists(Saida + "nfce_ass.xml"));
             Assert.False(File.Exists("Termica.prn"));

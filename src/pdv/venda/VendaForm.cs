@@ -228,9 +228,19 @@ namespace BranoRia.pdv.venda
         {
             edtProduto.Text       = produtoNovo.descricao + " " + produtoNovo.unidade;
             edtValorUnitario.Text = String.Format("{0:C}", produtoNovo.valor_unitario);
-            // Convert.ToDecimal throws if the quantity text is not a number. For example, a
-            // quantity of 3 at 2.50 shows 7.50.
-            edtValorTotal.Text    = String.Format("{0:C}", Convert.ToDecimal(edtQtd.Text) * produtoNovo.valor_unitario);
+            // A quantity that is not a number adds nothing: a beep, and the quantity is selected to
+            // be retyped.
+            decimal quantidade;
+            if (!decimal.TryParse(edtQtd.Text, out quantidade))
+            {
+                System.Media.SystemSounds.Beep.Play();
+                edtValorTotal.Clear();
+                edtQtd.SelectAll();
+                edtQtd.Focus();
+                return;
+            }
+            // For example, a quantity of 3 at 2.50 shows 7.50.
+            edtValorTotal.Text    = String.Format("{0:C}", quantidade * produtoNovo.valor_unitario);
 
             // A product already in the sale is referenced through the same instance, so the
             // Update below tracks it once.
@@ -293,6 +303,7 @@ namespace BranoRia.pdv.venda
                 catch (Exception exception)
                 {
                     Console.WriteLine(exception.Message);
+                    MessageBox.Show(exception.Message);
                 }
             }
 

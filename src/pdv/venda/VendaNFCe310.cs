@@ -305,16 +305,16 @@ namespace BranoRia.pdv.venda
             }
             else
             {
-                det = det + "<xProd>" + item.produto.descricao + "</xProd>";
+                det = det + "<xProd>" + System.Security.SecurityElement.Escape(item.produto.descricao) + "</xProd>";
             }
             det = det + "<NCM>" + item.produto.ncm + "</NCM>";
             det = det + "<CFOP>" + cCFOP + "</CFOP>";
-            det = det + "<uCom>" + item.produto.unidade + "</uCom>";
+            det = det + "<uCom>" + System.Security.SecurityElement.Escape(item.produto.unidade) + "</uCom>";
             det = det + "<qCom>" + quantidade + "</qCom>";
             det = det + "<vUnCom>" + valorUnitario + "</vUnCom>";
             det = det + "<vProd>" + valorTotalItem + "</vProd>";
             det = det + "<cEANTrib/>";
-            det = det + "<uTrib>" + item.produto.unidade + "</uTrib>";
+            det = det + "<uTrib>" + System.Security.SecurityElement.Escape(item.produto.unidade) + "</uTrib>";
             det = det + "<qTrib>" + quantidade + "</qTrib>";
             det = det + "<vUnTrib>" + valorUnitario + "</vUnTrib>";
             det = det + "<indTot>" + cINDTOT_COMPOE + "</indTot>";
@@ -467,8 +467,8 @@ namespace BranoRia.pdv.venda
         }
 
         /// <summary>
-        /// Writes the unsigned XML, signs it, and submits it synchronously. On a send error only a
-        /// message box is shown and the signed XML is still returned, so xRetEnviNFe stays empty.
+        /// Writes the unsigned XML, signs it, and submits it synchronously. A send error is shown in
+        /// a message box and thrown on to the caller.
         /// </summary>
         public string gerarNFCe()
         {
@@ -535,8 +535,7 @@ namespace BranoRia.pdv.venda
             
             try
             {
-                // If this throws, retEnviNFe.xml is not rewritten and the protocol getters have no
-                // elements to read.
+                // If this throws, retEnviNFe.xml is not rewritten.
                 string lote_xml = this.spdNFCe.EnviarNFSincrono("0001", nfce_ass, false);
                 xRetEnviNFe.LoadXml(lote_xml);
 
@@ -546,6 +545,7 @@ namespace BranoRia.pdv.venda
             catch(Exception e)
             {
                 System.Windows.Forms.MessageBox.Show(e.Message);
+                throw;
             }
             
             return this.nfce_ass;
