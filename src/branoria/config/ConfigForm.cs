@@ -39,6 +39,7 @@ namespace BranoRia.branoria.config
                 Properties.Settings.Default.Save();
                 edtCertificado.Text = Properties.Settings.Default.certificate_subject;
             }
+            store.Close();
         }
 
         /// <summary>
