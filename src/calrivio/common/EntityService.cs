@@ -46,7 +46,7 @@ namespace BranoRia.calrivio.common
                 if(response.IsSuccessStatusCode){
                     var responseData = await response.Content.ReadAsStringAsync();
                     dynamic data = serializer.DeserializeObject(responseData);
-                    entity = (Entity) serializer.ConvertToType<Entity>(data[entityName]);
+                    entity = serializer.ConvertToType<Entity>(data[entityName]);
                 }
             }
             catch (HttpRequestException e){

@@ -26,7 +26,7 @@ namespace BranoRia.calrivio.common
         public static readonly string eQRCodeErrCrH      = "" + cGS + '(' + 'k' + (char)0x03 + (char)0x00 + '1' + 'E' + (char)0x33;
         public static readonly string eQRCodeDataIni     = "" + cGS + '(' + 'k';
         public static readonly string eQRCodeDataEnd     = "" + '1' + 'P' + (char)0x30;
-        public static readonly string eQRCodeEnds        = "" + (char)0x1D + '(' + 'k' + (char)0x03 + (char)0x00 + '1' + 'Q' + (char)0x30;
+        public static readonly string eQRCodeEnds        = "" + cGS + '(' + 'k' + (char)0x03 + (char)0x00 + '1' + 'Q' + (char)0x30;
         public static readonly string eFont0             = "" + cGS + '!' +  (char)0x00;
         public static readonly string eFont1             = "" + cGS + '!' +  (char)0x01;
         public static readonly string eFont2             = "" + cGS + '!' +  (char)0x02;

@@ -29,7 +29,7 @@ namespace BranoRia.calrivio.login
                 if(response.IsSuccessStatusCode){
                     var responseData = await response.Content.ReadAsStringAsync();
                     dynamic data = serializer.DeserializeObject(responseData);
-                    token = (Token) serializer.ConvertToType<Token>(data["token"]);
+                    token = serializer.ConvertToType<Token>(data["token"]);
                     Properties.Settings.Default.token = token.id;
                     Properties.Settings.Default.user_id = token.user_id;
                     Properties.Settings.Default.username = login.username;

@@ -30,7 +30,7 @@ namespace BranoRia.calrivio.user
                 if(response.IsSuccessStatusCode){
                     var responseData = await response.Content.ReadAsStringAsync();
                     dynamic data = serializer.DeserializeObject(responseData);
-                    entity = (User) serializer.ConvertToType<User>(data[entityName]);
+                    entity = serializer.ConvertToType<User>(data[entityName]);
                 }
             }
             catch (HttpRequestException e){

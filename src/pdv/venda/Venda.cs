@@ -47,7 +47,7 @@ namespace BranoRia.pdv.venda
                 numero = this.itens.Count + 1,
                 produto = produto,
                 quantidade = Convert.ToDecimal(quantidade),
-                valor_unitario = Convert.ToDecimal(valor_unitario)
+                valor_unitario = valor_unitario
             };
             this.itens.Add(novoItem);
             // Replaces itens with a new list sorted newest first, so the new item sits at position
