@@ -190,13 +190,13 @@ namespace BranoRia.pdv.venda
             // serie
             string serie = Settings.Default.nfce_serie.PadLeft(3, '0');
             // numero
-            string numeroCTe = this.numeroDocFiscal().PadLeft(9, '0');
+            string numeroNFCe = this.numeroDocFiscal().PadLeft(9, '0');
             // forma_emissao
             string formaEmissao = cTPEMIS_NORMAL;
             //codigo
             string codigo = this.codigoSeguranca();
 
-            string chave = cUF_RN + AA + MM + CNPJ + mod + serie + numeroCTe + formaEmissao + codigo;
+            string chave = cUF_RN + AA + MM + CNPJ + mod + serie + numeroNFCe + formaEmissao + codigo;
             string chaveDV = this.dvCalcular(chave);
 
             // atributos
@@ -352,28 +352,28 @@ namespace BranoRia.pdv.venda
         private string tagEmit()
         {
             string emit = "<emit>";
-            emit = emit + "<CNPJ>11222333000181</CNPJ>";
-            emit = emit + "<xNome>LOJA EXEMPLO - ME</xNome>";
-            emit = emit + "<xFant>LOJA EXEMPLO</xFant>";
+            emit = emit + "<CNPJ>" + cEMPRESA_CNPJ + "</CNPJ>";
+            emit = emit + "<xNome>" + cEMPRESA_RAZAO_SOCIAL + "</xNome>";
+            emit = emit + "<xFant>" + cEMPRESA_NOME_FANTASIA + "</xFant>";
             emit = emit + "<enderEmit>";
-            emit = emit + "<xLgr>Rua Exemplo</xLgr>";
-            emit = emit + "<nro>100</nro>";
+            emit = emit + "<xLgr>" + cEMPRESA_END_LOGRADOURO + "</xLgr>";
+            emit = emit + "<nro>" + cEMPRESA_END_NUMERO + "</nro>";
 
-            if (!string.IsNullOrWhiteSpace(""))
+            if (!string.IsNullOrWhiteSpace(cEMPRESA_END_COMPLEMENTO))
             {
-                emit = emit + "<xCpl></xCpl>";
+                emit = emit + "<xCpl>" + cEMPRESA_END_COMPLEMENTO + "</xCpl>";
             }
-            emit = emit + "<xBairro>CENTRO</xBairro>";
-            emit = emit + "<cMun>2406106</cMun>";
-            emit = emit + "<xMun>JUCURUTU</xMun>";
-            emit = emit + "<UF>RN</UF>";
-            emit = emit + "<CEP>59330000</CEP>";
-            emit = emit + "<cPais>1058</cPais>";
-            emit = emit + "<xPais>BRASIL</xPais>";
-            emit = emit + "<fone>84900000000</fone>";
+            emit = emit + "<xBairro>" + cEMPRESA_END_BAIRRO + "</xBairro>";
+            emit = emit + "<cMun>" + cEMPRESA_COD_MUN_IBGE + "</cMun>";
+            emit = emit + "<xMun>" + cEMPRESA_MUNICIPIO + "</xMun>";
+            emit = emit + "<UF>" + cEMPRESA_UF + "</UF>";
+            emit = emit + "<CEP>" + cEMPRESA_CEP + "</CEP>";
+            emit = emit + "<cPais>" + cEMPRESA_COD_PAIS + "</cPais>";
+            emit = emit + "<xPais>" + cEMPRESA_PAIS + "</xPais>";
+            emit = emit + "<fone>" + cEMPRESA_FONE + "</fone>";
             emit = emit + "</enderEmit>";
-            emit = emit + "<IE>123456789</IE>";
-            emit = emit + "<CRT>1</CRT>";
+            emit = emit + "<IE>" + cEMPRESA_INSC_EST + "</IE>";
+            emit = emit + "<CRT>" + cCRT_SIMPLES_NACIONAL + "</CRT>";
             emit = emit + "</emit>";
 
             return emit;
@@ -385,19 +385,19 @@ namespace BranoRia.pdv.venda
             // Elements are appended in a fixed sequence. The schema is checked before sending, so
             // reordering tags would make validation fail.
             string ide = "<ide>";
-            ide = ide + "<cUF>24</cUF>";
+            ide = ide + "<cUF>" + cUF_RN + "</cUF>";
             ide = ide + "<cNF>" + this.codigoSeguranca() + "</cNF>";
-            ide = ide + "<natOp>VENDA AO CONSUMIDOR</natOp>";
-            ide = ide + "<indPag>0</indPag>";
-            ide = ide + "<mod>65</mod>";
+            ide = ide + "<natOp>" + cNATOP_VENDA + "</natOp>";
+            ide = ide + "<indPag>" + cINDPAG_AVISTA + "</indPag>";
+            ide = ide + "<mod>" + cMOD_NFCE + "</mod>";
             ide = ide + "<serie>" + Settings.Default.nfce_serie + "</serie>";
             ide = ide + "<nNF>" + this.numeroDocFiscal() + "</nNF>";
             ide = ide + "<dhEmi>" + this.dataHoraEmissaoFormatada() + "</dhEmi>";
-            ide = ide + "<tpNF>1</tpNF>";
-            ide = ide + "<idDest>1</idDest>";
-            ide = ide + "<cMunFG>2406106</cMunFG>";
-            ide = ide + "<tpImp>4</tpImp>";
-            ide = ide + "<tpEmis>1</tpEmis>";
+            ide = ide + "<tpNF>" + cTPNF_SAIDA + "</tpNF>";
+            ide = ide + "<idDest>" + cIDDEST_OPINT + "</idDest>";
+            ide = ide + "<cMunFG>" + cEMPRESA_COD_MUN_IBGE + "</cMunFG>";
+            ide = ide + "<tpImp>" + cTPIMP_NFCE + "</tpImp>";
+            ide = ide + "<tpEmis>" + cTPEMIS_NORMAL + "</tpEmis>";
             // Reads the field set by gerarChaveAcesso, so the key must be generated before this
             // runs.
             ide = ide + "<cDV>" + this.chaveAcessoDV + "</cDV>";
@@ -406,18 +406,18 @@ namespace BranoRia.pdv.venda
             // the same setting for the component.
             if (ambiente)
             {
-                ide = ide + "<tpAmb>2</tpAmb>";
+                ide = ide + "<tpAmb>" + cTPAMB_HOMOLOG + "</tpAmb>";
             }
             else
             {
-                ide = ide + "<tpAmb>1</tpAmb>";
+                ide = ide + "<tpAmb>" + cTPAMB_PRODUCAO + "</tpAmb>";
             }
 
-            ide = ide + "<finNFe>1</finNFe>";
-            ide = ide + "<indFinal>1</indFinal>";
-            ide = ide + "<indPres>1</indPres>";
-            ide = ide + "<procEmi>0</procEmi>";
-            ide = ide + "<verProc>1.00</verProc>";
+            ide = ide + "<finNFe>" + cFINNFE_NORMAL + "</finNFe>";
+            ide = ide + "<indFinal>" + cINDFINAL_CONS_FINAL + "</indFinal>";
+            ide = ide + "<indPres>" + cINDPRES_OP_PRESENCIAL + "</indPres>";
+            ide = ide + "<procEmi>" + cPROCEMI_APP_CONTRIB + "</procEmi>";
+            ide = ide + "<verProc>" + cVERPROC_APP_EMISSOR + "</verProc>";
             ide = ide + "</ide>";
 
             return ide;
